@@ -1745,7 +1745,7 @@ namespace SiCommonPortalController
 			else
 			{
 				SiCPortalLogger.Instance.LeaveCall("Start GetConfigInt " + key);
-				return SiCPortalRegistryHelper.GetConfigInt(scope, registryConnectPath, key, defaultValue);
+				return SiCPortalRegistryHelper.GetConfigInt((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
 			}
 		}
 
@@ -1760,7 +1760,7 @@ namespace SiCommonPortalController
 			}
 			else
 			{
-				SiCPortalRegistryHelper.SetConfigInt(scope, registryConnectPath, key, defaultValue);
+				SiCPortalRegistryHelper.SetConfigInt((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
 			}
 
 			SiCPortalLogger.Instance.LeaveCall("Start SetConfigInt " + key);
@@ -1779,7 +1779,7 @@ namespace SiCommonPortalController
 			else
 			{
 				SiCPortalLogger.Instance.LeaveCall("Start GetConfigString " + key);
-				return SiCPortalRegistryHelper.GetConfigString(scope, registryConnectPath, key, defaultValue);
+				return SiCPortalRegistryHelper.GetConfigString((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
 			}
 		}
 
@@ -1795,7 +1795,7 @@ namespace SiCommonPortalController
 			}
 			else
 			{
-				SiCPortalRegistryHelper.SetConfigString(scope, registryConnectPath, key, defaultValue);
+				SiCPortalRegistryHelper.SetConfigString((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
 			}
 
 			SiCPortalLogger.Instance.LeaveCall("Start setConfigString " + key);
@@ -1813,7 +1813,7 @@ namespace SiCommonPortalController
 			else
 			{
 				SiCPortalLogger.Instance.LeaveCall("Start GetConfigBool " + key);
-				return SiCPortalRegistryHelper.GetConfigBool(scope, registryConnectPath, key, defaultValue);
+				return SiCPortalRegistryHelper.GetConfigBool((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
 			}
 		}
 
@@ -1828,7 +1828,7 @@ namespace SiCommonPortalController
 			}
 			else
 			{
-				SiCPortalRegistryHelper.SetConfigBool(scope, registryConnectPath, key, defaultValue);
+				SiCPortalRegistryHelper.SetConfigBool((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
 			}
 
 			SiCPortalLogger.Instance.LeaveCall("Start SetConfigBool " + key);

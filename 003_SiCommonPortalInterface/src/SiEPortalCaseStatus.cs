@@ -1,0 +1,11 @@
+namespace SiCommonPortalInterface
+{
+    /// <summary>
+    /// Whether the host has a case open.
+    /// </summary>
+    public enum SiEPortalCaseStatus
+    {
+        Closed,
+        Opened
+    }
+}

@@ -1,0 +1,9 @@
+namespace SiCommonPortalInterface
+{
+    /// <summary>
+    /// Entry point of the chat client.
+    /// </summary>
+    public enum SiEPortalChatEntry
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SiCommonPortalInterface
+{
+    /// <summary>
+    /// Entry point of the doctor client's configuration.
+    /// </summary>
+    public enum SiEPortalConfigurationEntry
+    {
+    }
+}

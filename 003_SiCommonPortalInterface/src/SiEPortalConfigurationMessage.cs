@@ -1,0 +1,11 @@
+namespace SiCommonPortalInterface
+{
+    /// <summary>
+    /// Answer of a configuration entry point.
+    /// </summary>
+    public enum SiEPortalConfigurationMessage
+    {
+        Success,
+        Failed
+    }
+}

@@ -1,0 +1,11 @@
+namespace SiCommonPortalInterface
+{
+    /// <summary>
+    /// Answer of a lab profile request.
+    /// </summary>
+    public enum SiEPortalLabProfileMessage
+    {
+        Success,
+        Failed
+    }
+}

@@ -1,0 +1,9 @@
+namespace SiCommonPortalInterface
+{
+    /// <summary>
+    /// Result of a case file upload.
+    /// </summary>
+    public enum SiePortalCaseFileUploadResult
+    {
+    }
+}
