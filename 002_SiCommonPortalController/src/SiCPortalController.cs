@@ -951,7 +951,7 @@ namespace SiCommonPortalController
 
                 client.RequestEnableShowOrderFlag += OnRequestShowOrderFlag;
 
-                client.CaseFileUploaded += OnSendCaseFileUploaded;
+                client.CaseFileUploaded += DoSendCaseFileUploaded;
 			}
 			catch (Exception)
 			{
@@ -1055,7 +1055,7 @@ namespace SiCommonPortalController
 
                 client.RequestEnableShowOrderFlag -= OnRequestShowOrderFlag;
 
-                client.CaseFileUploaded -= OnSendCaseFileUploaded;
+                client.CaseFileUploaded -= DoSendCaseFileUploaded;
 
             }
 			catch (Exception ex)
