@@ -36,6 +36,7 @@ namespace SiCommonPortal.Tests
                 var older = writeUpdate(baseFolder, "Rev1", clientDll, "older");
                 var newer = writeUpdate(baseFolder, "Rev2", clientDll, "newer");
                 var plugin = writeUpdate(baseFolder, "Rev3@1", "Evvovik.PortalClient@1.dll", "plugin");
+                var plugin11 = writeUpdate(baseFolder, "Rev3@11", "Evvovik.PortalClient@11.dll", "plugin11");
                 File.WriteAllText(allowedUpdates, "");
 
                 NewController("CEREC");
@@ -55,6 +56,7 @@ namespace SiCommonPortal.Tests
                 Assert.True(Directory.Exists(tried));
                 Assert.Equal("plugin", File.ReadAllText(Path.Combine(baseFolder, "Evvovik.PortalClient@1.dll")));
                 Assert.False(Directory.Exists(plugin));
+                Assert.Equal("plugin11", File.ReadAllText(Path.Combine(baseFolder, "Evvovik.PortalClient@11.dll")));
             }
             finally
             {
@@ -68,6 +70,7 @@ namespace SiCommonPortal.Tests
             var controller = NewController();
             var responses = new List<string>();
             controller.OnSendCaseInfoResponse += (message, id) => responses.Add(message + " " + id);
+            controller.OnSendControlResponse += (message, id) => responses.Add(message + " " + id);
             var data = ControlData(SiCPortalControlData.SiEPortalClientModus.CaseInfo, "case-1");
 
             Assert.Equal(SiEPortalControlMessage.NoNewVersion, controller.Initialize(data, new SiCPortalEnvironmentData(), null));
@@ -76,7 +79,8 @@ namespace SiCommonPortal.Tests
 
             controller.OnCloseCase(SiEPortalClientType.PortalClient);
             controller.OnRequestCurrentCaseInfo();
-            Assert.Equal(new[] { "CloseCase case-1", "GetCaseInfo case-1" }, responses);
+            controller.OnClosePortal(SiEPortalClientType.CaseInfoClient);
+            Assert.Equal(new[] { "CloseCase case-1", "GetCaseInfo case-1", "PortalCmdClientClosed case-1" }, responses);
 
             Assert.True(await controller.DeleteClientAsync(data));
             Assert.Equal(SiEPortalCaseStatus.Closed, controller.OnRequestCurrentCaseStatus());

@@ -124,7 +124,7 @@ namespace SiCommonPortalController
 
         /// <summary>
         /// Creates the LabProfileService client and starts its Initialize on a thread-pool task.
-        /// The task is not awaited, and its exceptions are not observed here.
+        /// The task is not awaited; if it fails, the failure is logged.
         /// </summary>
         private void initializeLabProfileClient(SiCPortalControlData.SiSPortalComProductInfo productInfo)
         {
@@ -140,13 +140,20 @@ namespace SiCommonPortalController
                     Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), portalClientAssemblyFolder);
 
                 var envData = new SiCPortalEnvironmentData();
-                // The client is registered in portalClientList before the background Initialize
-                // starts. This means a later request of the same type reuses it, even though its
-                // ControlData stays null.
+                // The client is registered in portalClientList with its ControlData before the
+                // background Initialize starts, so a later request of the same type reuses it
+                // without initializing it again. A failed Initialize clears ControlData again.
                 var clientData = getOrCreatePortalClient(controlData);
+                clientData.EnvironmentData = envData;
+                clientData.ControlData = controlData;
 #pragma warning disable 4014
                 // A zero Guid and no GUI container are passed, because this client has no window.
-                Task.Factory.StartNew(() => clientData.PortalClient.Initialize(controlData, envData,  new Guid(), null));
+                Task.Factory.StartNew(() => clientData.PortalClient.Initialize(controlData, envData,  new Guid(), null))
+                    .ContinueWith(t =>
+                    {
+                        clientData.ControlData = null;
+                        SiCPortalLogger.Instance.Warn("Could not initialize PortalClient at startup", t.Exception);
+                    }, TaskContinuationOptions.OnlyOnFaulted);
 #pragma warning restore 4014
             }
             catch (Exception ex)
@@ -457,17 +464,15 @@ namespace SiCommonPortalController
                     }
                 }
                 bool updateExecuted = executeUpdate(pluginFolders, baseFolder);
-                // Plugin updates run only when the main update step reported true. Each plugin
-                // pass overwrites updateExecuted, so only the last plugin's result decides whether
-                // allowedUpdates.txt is deleted.
+                // Plugin updates run only when the main update step reported true. Every plugin
+                // pass runs, and a failed one keeps allowedUpdates.txt.
                 if (updateExecuted && isInOrthoMode)
                 {
                     foreach (var pluginNumber in pluginNumbers)
                     {
                         // The whole updateFolders list is passed for every plugin number, and
-                        // executeUpdate filters by the name suffix. A number that is a suffix of
-                        // another, such as 1 and 11, also matches the longer one's folders.
-                        updateExecuted = executeUpdate(updateFolders, baseFolder, pluginNumber);
+                        // executeUpdate filters by the name suffix '@' and the number.
+                        updateExecuted &= executeUpdate(updateFolders, baseFolder, pluginNumber);
                     }
                 }
 
@@ -497,7 +502,7 @@ namespace SiCommonPortalController
             {
                 var dirInfo = new System.IO.DirectoryInfo(updateFolder);
                 // Is this update for the current InLab(and Plugin)?
-                bool checkPluginMatch = pluginName == null || dirInfo.Name.EndsWith(pluginName);
+                bool checkPluginMatch = pluginName == null || dirInfo.Name.EndsWith("@" + pluginName);
                 // is this folder an updates folder?
                 if (dirInfo.Name.StartsWith(updatePrefix) && checkPluginMatch)
                 {
@@ -595,9 +600,8 @@ namespace SiCommonPortalController
 		}
 
 		/// <summary>
-		/// Pushes the environment to all clients in parallel and blocks until every task is done.
-		/// Each task only starts the client's async call, so WaitAll waits for the start and not
-		/// for the returned task.
+		/// Pushes the environment to all clients in parallel and blocks until every client's async
+		/// call is done.
 		/// </summary>
 		public void PassEnvironmentDataToClient(SiCPortalEnvironmentData environmentData)
 		{
@@ -606,7 +610,7 @@ namespace SiCommonPortalController
 			{
 				if (clientData.PortalClient != null)
 				{
-                    setEnvTasks.Add(Task.Factory.StartNew(() => clientData.PortalClient.SetEnvironmentDataAsync(environmentData)));
+                    setEnvTasks.Add(Task.Factory.StartNew(() => clientData.PortalClient.SetEnvironmentDataAsync(environmentData)).Unwrap());
                 }
             }
 		    Task.WaitAll(setEnvTasks.ToArray());
@@ -652,7 +656,8 @@ namespace SiCommonPortalController
 			if (inLabClient != null)
 			{
 				DoSendReceiveOrderMessage(SiEPortalReceiveOrderMessage.NewCaseDirectory, inLabClient.PortalClientId, fileName, orderNumber);
-				RequestVisibility(SiEPortalVisibilityMode.Minimized, SiEPortalClientType.InLabClient);
+				if (RequestVisibility != null)
+					RequestVisibility(SiEPortalVisibilityMode.Minimized, SiEPortalClientType.InLabClient);
 			}
 			else
 				SiCPortalLogger.Instance.Error("No inlabClient started to Load ReceiveOrder");
@@ -673,11 +678,13 @@ namespace SiCommonPortalController
 				switch (visibility)
 				{
 					case SiEPortalVisibilityMode.Minimized:
-						RequestVisibility(SiEPortalVisibilityMode.Maximized, SiEPortalClientType.InLabClient);
+						if (RequestVisibility != null)
+							RequestVisibility(SiEPortalVisibilityMode.Maximized, SiEPortalClientType.InLabClient);
 						DoSendReceiveOrderMessage(SiEPortalReceiveOrderMessage.Preview3DModelEnd, inLabClient.PortalClientId, string.Empty);
 						break;
 					case SiEPortalVisibilityMode.Maximized:
-						RequestVisibility(SiEPortalVisibilityMode.Minimized, SiEPortalClientType.InLabClient);
+						if (RequestVisibility != null)
+							RequestVisibility(SiEPortalVisibilityMode.Minimized, SiEPortalClientType.InLabClient);
 						DoSendReceiveOrderMessage(SiEPortalReceiveOrderMessage.Preview3DModelStart, inLabClient.PortalClientId, fileNameRestoration);
 						break;
 					default:
@@ -1091,7 +1098,7 @@ namespace SiCommonPortalController
 			}
 		}
 
-		public void RemovePortalClientDelegate(string methodName, Delegate delegateToRemove, Type delegateType, object portalClient)
+		public void RemovePortalClientDelegate(string methodName, ref Delegate delegateToRemove, Type delegateType, object portalClient)
 		{
 			if (portalClient != null)
 			{
@@ -1099,9 +1106,7 @@ namespace SiCommonPortalController
 				if (mi != null)
 				{
 					var temp = Delegate.CreateDelegate(delegateType, portalClient, mi, true);
-					// Delegate.RemoveAll returns a new delegate and the result is discarded, so
-					// delegateToRemove itself is not changed by this call.
-					Delegate.RemoveAll(temp, delegateToRemove);
+					delegateToRemove = Delegate.RemoveAll(delegateToRemove, temp);
 				}
 			}
 		}
@@ -1351,11 +1356,10 @@ namespace SiCommonPortalController
 					}
 				}
 			}
-			else
+			else if (OnSendControlResponse != null)
 			{
 				// With no ClosePortal subscriber, the close request goes to DoSendControlResponse.
-				// If that event has no subscriber either, the request ends here again, so at least
-				// one of the two events must be subscribed.
+				// With neither event subscribed nothing closes the portal, and false is returned.
 				DoRequestClosePortal(portalClientId);
 				retVal = true;
 			}
@@ -1375,15 +1379,14 @@ namespace SiCommonPortalController
 				// Backup constructor parameters
 				var currentGuiContainer = clientData.GuiControl;
 
+				// hide externalClient while it is still in the list
+				await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Minimized, clientData.ClientType);
+
 				RemoveEventHandlers(clientData.PortalClient);
 
-				// PortalClient is nulled before RemovePortalClient, so CleanUp is not called on
-				// the old instance.
-				clientData.PortalClient = null;
-
+				// PortalClient is nulled after RemovePortalClient has called CleanUp on it.
 				RemovePortalClient(clientData.ClientType);
-				// hide externalClient
-				await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Minimized, clientData.ClientType);
+				clientData.PortalClient = null;
 
 				// Initialize it with the same Parameters as the last time
 				Initialize(clientData.ControlData, clientData.EnvironmentData, currentGuiContainer);
@@ -1929,7 +1932,7 @@ namespace SiCommonPortalController
         /// </summary>
         public async Task DoClientStepMenuItemFunctionAsync(SiEPortalStepMenuItemFunction itemFunction)
 		{
-			if (stepMenuClient != null)
+			if (stepMenuClient != null && portalClientList.Contains(stepMenuClient))
 			{
 				try
 				{
@@ -1948,8 +1951,7 @@ namespace SiCommonPortalController
 
 	    /// <summary>
 	    /// The calling client must exist and have ControlData, or this throws before the try. Its
-	    /// ControlData object is changed in place and shared with the new chat client, so the mode
-	    /// switch below also changes the caller's stored data.
+	    /// ControlData is marked update-forbidden in place; a new chat client gets a copy of it.
 	    /// </summary>
 	    public async Task OnShowOrderAsync(object order, SiEPortalClientType callingClientType, SiEPortalClientType clientType)
 		{
@@ -1961,7 +1963,7 @@ namespace SiCommonPortalController
 
 			try
 			{
-				var controlData = newControlData;
+				var controlData = new SiCPortalControlData { m_infoProduct = newControlData.m_infoProduct, m_infoConfigGui = newControlData.m_infoConfigGui, m_sPortalClientId = newControlData.m_sPortalClientId };
 				var environmentData = callingClientData.EnvironmentData;
 				var clientData = getRunningPortalClient(clientType);
 				// A missing doctor client falls back to the portal client for opening the order.
@@ -2324,9 +2326,9 @@ namespace SiCommonPortalController
 			if (clientData != null)
 			{
 				clientData.IsInBackground = false;
-				// Raised without a null check and not awaited, so it throws with no host
-				// subscriber.
-				RequestVisibility(SiEPortalVisibilityMode.Minimized, clientType);
+				// Raised only with a host subscriber, and not awaited.
+				if (RequestVisibility != null)
+					RequestVisibility(SiEPortalVisibilityMode.Minimized, clientType);
 				// Leaving the InLab client resets a presented 3D model, so later chat clients do
 				// not see a stale preview state.
 				if (clientType == SiEPortalClientType.InLabClient && modelStatus == SiEPortal3DModelStatus.Presented)
