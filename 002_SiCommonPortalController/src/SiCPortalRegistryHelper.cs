@@ -54,10 +54,9 @@ namespace SiCommonPortalController
             RegistryKey rk = GetKey(ConvertScopeToRegistryKey(scope), (basePath + path), false);
             if (rk != null)
             {
-                // The direct cast throws InvalidCastException if the stored value is not a DWORD,
-                // for example a string, and the key is then left unclosed.
-                Int32 value = (Int32)GetValue(rk, name, defaultValue);
-                // The key is closed only on this path; an exception thrown above skips the close.
+                // A stored value that is not a DWORD, such as a string, or a failed read gives the
+                // default.
+                Int32 value = GetValue(rk, name, defaultValue) as Int32? ?? defaultValue;
                 rk.Close();
                 return value;
             }
@@ -96,8 +95,8 @@ namespace SiCommonPortalController
             Microsoft.Win32.RegistryKey rk = GetKey(ConvertScopeToRegistryKey(scope), (basePath + path), false);
             if (rk != null)
             {
-                // A value stored as a non-string kind, such as a DWORD, makes this cast throw.
-                string value = (string)GetValue(rk, name, defaultValue);
+                // A value stored as a non-string kind, such as a DWORD, gives the default.
+                string value = GetValue(rk, name, defaultValue) as string ?? defaultValue;
                 rk.Close();
                 return value;
             }
@@ -197,9 +196,8 @@ namespace SiCommonPortalController
             RegistryKey rk = GetKey(Registry.CurrentUser, basePath, true);
             if(rk != null)
             {
-                // DeleteSubKeyTree throws if the named subkey does not exist, and the exception is
-                // not caught here.
-                rk.DeleteSubKeyTree(key);
+                // A subkey that does not exist is no error.
+                rk.DeleteSubKeyTree(key, false);
                 rk.Close();
             }
         }
@@ -229,8 +227,8 @@ namespace SiCommonPortalController
             }
             catch (Exception)
             {
-                // On failure the user sees a message box and null is returned, which then makes
-                // the int cast in GetConfigInt throw.
+                // On failure the user sees a message box and null is returned, which the callers
+                // turn into their default.
                 MessageBox.Show("Registry: GetValue " + name + " failed.");
             }
 
@@ -292,12 +290,15 @@ namespace SiCommonPortalController
                     // CreateKey is passed one segment, so it creates exactly that level.
                     rk = CreateKey(curBase, curP, writeAccess);
                 }
+                // Each intermediate key opened in the walk is closed once the next one is open.
+                if (curBase != baseKey)
+                {
+                    curBase.Close();
+                }
                 if (rk == null)
                 {
                     return null;
                 }
-                // Each intermediate key opened in the walk is replaced without being closed,
-                // leaving those handles to be released by the finalizer.
                 curBase = rk;
             }
 
