@@ -64,7 +64,7 @@ namespace SiCommonPortalController
 	    private bool isUpdateForbiddenByHost = false;
 
 		private object currentClientOrder = null;
-		private SiCPortalAssemblyManager AssemblyController { get; set; }
+		private SiCPortalAssemblyManager AssemblyManager { get; set; }
 
 		private string currentProduct;
 		private const string registryConnectPath = "ConnectPortal";
@@ -174,10 +174,10 @@ namespace SiCommonPortalController
 		        retMessage == SiEPortalControlMessage.Failed ||
 		        retMessage == SiEPortalControlMessage.Updateinstalled)
             {
-			    if (AssemblyController != null)
+			    if (AssemblyManager != null)
 			    {
-			        AssemblyController.UsedAssembly = null;
-			        AssemblyController = null;
+			        AssemblyManager.UsedAssembly = null;
+			        AssemblyManager = null;
 			    }
 
 				// The path is joined with a literal backslash. m_sDownloadFolderAssembly must
@@ -322,19 +322,19 @@ namespace SiCommonPortalController
 				{
 					currentClientData = new SiCPortalClientData();
 
-					if (AssemblyController == null)
+					if (AssemblyManager == null)
 					{
-						SiCPortalLogger.Instance.Debug("Create AssemblyController");
+						SiCPortalLogger.Instance.Debug("Create AssemblyManager");
 						// The Ortho flag is fixed when the manager is first created. It is reused
 						// for every later client until Initialize or an update resets
-						// AssemblyController to null.
-						AssemblyController = currentProduct.Contains("Ortho") ?
+						// AssemblyManager to null.
+						AssemblyManager = currentProduct.Contains("Ortho") ?
 							new SiCPortalAssemblyManager(controlData.m_infoConfigGui.m_sDownloadFolderAssembly, portalClientAssemblyName, true) :
 							new SiCPortalAssemblyManager(controlData.m_infoConfigGui.m_sDownloadFolderAssembly, portalClientAssemblyName, false);
 					}
 
 					SiCPortalLogger.Instance.Debug("Load Assembly");
-					var loadAssemblyResult = AssemblyController.LoadAssembly();
+					var loadAssemblyResult = AssemblyManager.LoadAssembly();
 
 					if (loadAssemblyResult == SiCPortalAssemblyManager.LoadAssemblyStates.Success)
 					{
@@ -345,11 +345,11 @@ namespace SiCommonPortalController
 							// Instantiation goes by type name through reflection. If the type does
 							// not implement SiIPortalInterface, the cast leaves PortalClient null
 							// and AddEventHandlers then throws, which lands in the catch below.
-							var instance = AssemblyController.UsedAssembly.CreateInstance(SiCPortalAssemblyManager.PortalManagerHubName);
+							var instance = AssemblyManager.UsedAssembly.CreateInstance(SiCPortalAssemblyManager.PortalManagerHubName);
 
 							if (instance == null)
 							{
-								OnLogError("could not instanciate PortalClient", null, this.GetType().ToString(), AssemblyController.ToString(), 0);
+								OnLogError("could not instanciate PortalClient", null, this.GetType().ToString(), AssemblyManager.ToString(), 0);
 								return null;
 							}
 
@@ -437,8 +437,8 @@ namespace SiCommonPortalController
             if (Directory.Exists(baseFolder))
             {
                 var subFolders = Directory.GetDirectories(baseFolder);
-                var updateFolders = new List<string>();
                 var pluginFolders = new List<string>();
+                var updateFolders = new List<string>();
                 var pluginNumbers = new List<string>();
 
                 bool isInOrthoMode = currentProduct.Contains("Ortho");
@@ -452,27 +452,27 @@ namespace SiCommonPortalController
                     if (splittedFolderPath.Count() == 1)
                     {
                         // updates folders for the normal InLab-Mode don't need a suffix
-                        pluginFolders.Add(folder);
+                        updateFolders.Add(folder);
                     }
                     else if (isInOrthoMode)
                     {
                         // it is an updates folder for a plugin. Only added if currentProduct is Ortho
-                        updateFolders.Add(folder);
+                        pluginFolders.Add(folder);
                         // Only the segment after the first '@' is kept. A name with two '@' signs
                         // keeps just the middle part.
                         pluginNumbers.Add(splittedFolderPath[1]);
                     }
                 }
-                bool updateExecuted = executeUpdate(pluginFolders, baseFolder);
+                bool updateExecuted = executeUpdate(updateFolders, baseFolder);
                 // Plugin updates run only when the main update step reported true. Every plugin
                 // pass runs, and a failed one keeps allowedUpdates.txt.
                 if (updateExecuted && isInOrthoMode)
                 {
                     foreach (var pluginNumber in pluginNumbers)
                     {
-                        // The whole updateFolders list is passed for every plugin number, and
+                        // The whole pluginFolders list is passed for every plugin number, and
                         // executeUpdate filters by the name suffix '@' and the number.
-                        updateExecuted &= executeUpdate(updateFolders, baseFolder, pluginNumber);
+                        updateExecuted &= executeUpdate(pluginFolders, baseFolder, pluginNumber);
                     }
                 }
 
@@ -715,16 +715,16 @@ namespace SiCommonPortalController
 					return SiEPortalOrderMessage.Failed;
 				}
 
-				var setServicesDataClient = getRunningPortalClient(SiEPortalClientType.ChatClient);
-				if (setServicesDataClient != null && userLoginData == null)
+				var chatClient = getRunningPortalClient(SiEPortalClientType.ChatClient);
+				if (chatClient != null && userLoginData == null)
 				{
 					await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Minimized, SiEPortalClientType.ChatClient);
 				}
 
 				// The order is remembered only on success, so that DoRestartPortalAsync can replay
 				// it.
-				var returnTest = await clientData.PortalClient.StartAsync(order, userLoginData, null);
-				if (returnTest)
+				var success = await clientData.PortalClient.StartAsync(order, userLoginData, null);
+				if (success)
 				{
 					// Log only success case. OnErrorCase no interface call, and so no information present
 					clientData.Order = order;
@@ -747,16 +747,16 @@ namespace SiCommonPortalController
         {
             modelStatus = status;
 
-			var uploadClient = getRunningPortalClient(SiEPortalClientType.ChatClient);
-			if (uploadClient != null)
+			var chatClient = getRunningPortalClient(SiEPortalClientType.ChatClient);
+			if (chatClient != null)
 			{
-				await uploadClient.PortalClient.Preview3DModelStatusChangedAsync(modelStatus);
+				await chatClient.PortalClient.Preview3DModelStatusChangedAsync(modelStatus);
 			}
 
-			var orderClient = getRunningPortalClient(SiEPortalClientType.InLabClient);
-			if (orderClient != null)
+			var inLabClient = getRunningPortalClient(SiEPortalClientType.InLabClient);
+			if (inLabClient != null)
 			{
-				await orderClient.PortalClient.Preview3DModelStatusChangedAsync(modelStatus);
+				await inLabClient.PortalClient.Preview3DModelStatusChangedAsync(modelStatus);
 			}
 		}
 
@@ -778,14 +778,14 @@ namespace SiCommonPortalController
 			{
 				try
 				{
-					var setServicesDataClient = getRunningPortalClient(SiEPortalClientType.ChatClient);
-					if (setServicesDataClient != null && userLoginData == null)
+					var chatClient = getRunningPortalClient(SiEPortalClientType.ChatClient);
+					if (chatClient != null && userLoginData == null)
 					{
 						await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Minimized, SiEPortalClientType.ChatClient);
 					}
 
-					var sucess = await clientData.PortalClient.StartAsync(currentClientOrder, userLoginData, entryPoint);
-					if (sucess)
+					var success = await clientData.PortalClient.StartAsync(currentClientOrder, userLoginData, entryPoint);
+					if (success)
 					{
 						//only log success case. acceptBaseline at the end is called explicitly in this case. in all other cases only cancel button is availabe. so no further log necessary
 						clientData.Order = currentClientOrder as SiCPortalOrder;
@@ -1268,7 +1268,7 @@ namespace SiCommonPortalController
 		/// </summary>
 		public void OnAddUpdateToInstall(byte[] rawData, string filePath)
 		{
-		    AssemblyController.UsedAssembly = null;
+		    AssemblyManager.UsedAssembly = null;
             PortalClientUpdates.Add(new PortalClientUpdate() { FilePath = filePath, RawData = rawData });
 		}
 
@@ -1546,26 +1546,26 @@ namespace SiCommonPortalController
 		/// Windows results are mapped onto the portal's result enum. None counts as Ok, and
 		/// unmapped values leave eResult unchanged.
 		/// </summary>
-		public static void ConvertMessageWindowsToCerec(SiSPortalMessageBoxData msgUnmanaged, MessageBoxResult msgResult)
+		public static void ConvertMessageWindowsToCerec(SiSPortalMessageBoxData msgData, MessageBoxResult msgResult)
 		{
 			try
 			{
 				switch (msgResult)
 				{
 					case MessageBoxResult.Cancel:
-						msgUnmanaged.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Cancel;
+						msgData.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Cancel;
 						break;
 					case MessageBoxResult.No:
-						msgUnmanaged.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.No;
+						msgData.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.No;
 						break;
 					case MessageBoxResult.None:
-						msgUnmanaged.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Ok;
+						msgData.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Ok;
 						break;
 					case MessageBoxResult.OK:
-						msgUnmanaged.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Ok;
+						msgData.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Ok;
 						break;
 					case MessageBoxResult.Yes:
-						msgUnmanaged.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Yes;
+						msgData.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Yes;
 						break;
 					default:
 						break;
@@ -1573,7 +1573,7 @@ namespace SiCommonPortalController
 			}
 			catch
 			{
-				msgUnmanaged.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Ok;
+				msgData.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.Ok;
 			}
 		}
 
@@ -1753,17 +1753,17 @@ namespace SiCommonPortalController
 		}
 
 		public event Action<SiEPortalConfigScope, string, int> SetPortalConfigInt;
-		public void SetConfigInt(SiEPortalConfigScope scope, string key, int defaultValue)
+		public void SetConfigInt(SiEPortalConfigScope scope, string key, int value)
 		{
 			SiCPortalLogger.Instance.EnterCall("Start SetConfigInt "+ key);
 
 			if (SetPortalConfigInt != null)
 			{
-				SetPortalConfigInt(scope, key, defaultValue);
+				SetPortalConfigInt(scope, key, value);
 			}
 			else
 			{
-				SiCPortalRegistryHelper.SetConfigInt((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
+				SiCPortalRegistryHelper.SetConfigInt((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, value);
 			}
 
 			SiCPortalLogger.Instance.LeaveCall("Start SetConfigInt " + key);
@@ -1788,17 +1788,17 @@ namespace SiCommonPortalController
 
 		public event Action<SiEPortalConfigScope, string, string> SetPortalConfigString;
 
-		public void SetConfigString(SiEPortalConfigScope scope, string key, string defaultValue)
+		public void SetConfigString(SiEPortalConfigScope scope, string key, string value)
 		{
 			SiCPortalLogger.Instance.EnterCall("Start SetConfigString "+ key);
 
 			if (SetPortalConfigString != null)
 			{
-				SetPortalConfigString(scope, key, defaultValue);
+				SetPortalConfigString(scope, key, value);
 			}
 			else
 			{
-				SiCPortalRegistryHelper.SetConfigString((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
+				SiCPortalRegistryHelper.SetConfigString((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, value);
 			}
 
 			SiCPortalLogger.Instance.LeaveCall("Start setConfigString " + key);
@@ -1821,17 +1821,17 @@ namespace SiCommonPortalController
 		}
 
 		public event Action<SiEPortalConfigScope, string, bool> SetPortalConfigBool;
-		public void SetConfigBool(SiEPortalConfigScope scope, string key, bool defaultValue)
+		public void SetConfigBool(SiEPortalConfigScope scope, string key, bool value)
 		{
 			SiCPortalLogger.Instance.EnterCall("Start SetConfigBool "+ key);
 
 			if (SetPortalConfigBool != null)
 			{
-				SetPortalConfigBool(scope, key, defaultValue);
+				SetPortalConfigBool(scope, key, value);
 			}
 			else
 			{
-				SiCPortalRegistryHelper.SetConfigBool((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, defaultValue);
+				SiCPortalRegistryHelper.SetConfigBool((SiCPortalRegistryHelper.SiERegistryScope)scope, registryConnectPath, key, value);
 			}
 
 			SiCPortalLogger.Instance.LeaveCall("Start SetConfigBool " + key);
@@ -1958,12 +1958,12 @@ namespace SiCommonPortalController
 			SiCPortalLogger.Instance.EnterCall("Start to PortalClient DoOpenOrder");
 
 			var callingClientData = getRunningPortalClient(callingClientType);
-			var newControlData = callingClientData.ControlData;
-			newControlData.m_infoConfigGui.m_bUpdateForbidden = true;
+			var callingControlData = callingClientData.ControlData;
+			callingControlData.m_infoConfigGui.m_bUpdateForbidden = true;
 
 			try
 			{
-				var controlData = new SiCPortalControlData { m_infoProduct = newControlData.m_infoProduct, m_infoConfigGui = newControlData.m_infoConfigGui, m_sPortalClientId = newControlData.m_sPortalClientId };
+				var controlData = new SiCPortalControlData { m_infoProduct = callingControlData.m_infoProduct, m_infoConfigGui = callingControlData.m_infoConfigGui, m_sPortalClientId = callingControlData.m_sPortalClientId };
 				var environmentData = callingClientData.EnvironmentData;
 				var clientData = getRunningPortalClient(clientType);
 				// A missing doctor client falls back to the portal client for opening the order.
@@ -2030,8 +2030,8 @@ namespace SiCommonPortalController
 				var clientData = getRunningPortalClient(SiEPortalClientType.InLabClient);
 				if (clientData != null)
 				{
-					var setServicesDataClient = getRunningPortalClient(SiEPortalClientType.ChatClient);
-					if (setServicesDataClient != null && userLoginData == null)
+					var chatClient = getRunningPortalClient(SiEPortalClientType.ChatClient);
+					if (chatClient != null && userLoginData == null)
 					{
 						await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Minimized, SiEPortalClientType.ChatClient);
 					}

@@ -280,15 +280,15 @@ namespace SiCommonPortalController
 
             // Only '/' is treated as a separator here, so a backslash-separated path that is
             // missing is handled as a single segment.
-            string[] path1 = path.Split('/');
+            string[] pathSegments = path.Split('/');
             RegistryKey curBase = baseKey;
-            foreach (string curP in path1)
+            foreach (string segment in pathSegments)
             {
-                rk = curBase.OpenSubKey(curP, writeAccess);
+                rk = curBase.OpenSubKey(segment, writeAccess);
                 if (rk == null && createIfNotExists)
                 {
                     // CreateKey is passed one segment, so it creates exactly that level.
-                    rk = CreateKey(curBase, curP, writeAccess);
+                    rk = CreateKey(curBase, segment, writeAccess);
                 }
                 // Each intermediate key opened in the walk is closed once the next one is open.
                 if (curBase != baseKey)
@@ -314,17 +314,17 @@ namespace SiCommonPortalController
         /// <returns></returns>
         private static RegistryKey CreateKey(RegistryKey baseKey, string path, bool writeAccess)
         {
-            string[] path1 = path.Split('/');
+            string[] pathSegments = path.Split('/');
 
             RegistryKey curBase = baseKey;
-            foreach (string curP in path1)
+            foreach (string segment in pathSegments)
             {
-                RegistryKey rk = curBase.OpenSubKey(curP, writeAccess);
+                RegistryKey rk = curBase.OpenSubKey(segment, writeAccess);
                 if (rk == null)
                 {
                     // With write access the subtree is created read-write; otherwise the
                     // permission check inherits from the parent.
-                    rk = curBase.CreateSubKey(curP, writeAccess ? RegistryKeyPermissionCheck.ReadWriteSubTree : RegistryKeyPermissionCheck.Default);
+                    rk = curBase.CreateSubKey(segment, writeAccess ? RegistryKeyPermissionCheck.ReadWriteSubTree : RegistryKeyPermissionCheck.Default);
                 }
                 if (rk == null)
                 {
