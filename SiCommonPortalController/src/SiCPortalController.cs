@@ -56,7 +56,7 @@ namespace SiCommonPortalController
 
 		}
 
-		private SiCommonPortalInterface.SiCPortalUserLoginData userLoginData;
+		private SiCPortalUserLoginData userLoginData;
 	    /// <summary>
 	    /// Once true it is never reset, so after the first full client initialization every later
 	    /// Initialize marks updates as forbidden.
@@ -148,7 +148,7 @@ namespace SiCommonPortalController
                 clientData.ControlData = controlData;
 #pragma warning disable 4014
                 // A zero Guid and no GUI container are passed, because this client has no window.
-                Task.Factory.StartNew(() => clientData.PortalClient.Initialize(controlData, envData,  new Guid(), null))
+                Task.Factory.StartNew(() => clientData.PortalClient.Initialize(controlData, envData, Guid.Empty, null))
                     .ContinueWith(t =>
                     {
                         clientData.ControlData = null;
@@ -263,7 +263,7 @@ namespace SiCommonPortalController
                         // Only its background flag is reset below.
                         if (clientData.ControlData == null)
                         {
-                            clientData.PortalClient.Initialize(controlData, environmentData, new Guid(), guiContainer);
+                            clientData.PortalClient.Initialize(controlData, environmentData, Guid.Empty, guiContainer);
                             clientData.EnvironmentData = environmentData;
                             clientData.ControlData = controlData;
                             clientData.GuiControl = guiContainer;
@@ -328,9 +328,7 @@ namespace SiCommonPortalController
 						// The Ortho flag is fixed when the manager is first created. It is reused
 						// for every later client until Initialize or an update resets
 						// AssemblyManager to null.
-						AssemblyManager = currentProduct.Contains("Ortho") ?
-							new SiCPortalAssemblyManager(controlData.m_infoConfigGui.m_sDownloadFolderAssembly, portalClientAssemblyName, true) :
-							new SiCPortalAssemblyManager(controlData.m_infoConfigGui.m_sDownloadFolderAssembly, portalClientAssemblyName, false);
+						AssemblyManager = new SiCPortalAssemblyManager(controlData.m_infoConfigGui.m_sDownloadFolderAssembly, portalClientAssemblyName, currentProduct.Contains("Ortho"));
 					}
 
 					SiCPortalLogger.Instance.Debug("Load Assembly");
@@ -448,8 +446,8 @@ namespace SiCommonPortalController
                     // Folder names are split at '@'. A name without '@' is a plain update folder
                     // for the main dll. A name with '@' carries a plugin number after it and is
                     // collected only in Ortho mode.
-                    var splittedFolderPath = new System.IO.DirectoryInfo(folder).Name.Split('@');
-                    if (splittedFolderPath.Count() == 1)
+                    var folderNameParts = new DirectoryInfo(folder).Name.Split('@');
+                    if (folderNameParts.Length == 1)
                     {
                         // updates folders for the normal InLab-Mode don't need a suffix
                         updateFolders.Add(folder);
@@ -460,7 +458,7 @@ namespace SiCommonPortalController
                         pluginFolders.Add(folder);
                         // Only the segment after the first '@' is kept. A name with two '@' signs
                         // keeps just the middle part.
-                        pluginNumbers.Add(splittedFolderPath[1]);
+                        pluginNumbers.Add(folderNameParts[1]);
                     }
                 }
                 bool updateExecuted = executeUpdate(updateFolders, baseFolder);
@@ -500,7 +498,7 @@ namespace SiCommonPortalController
             DirectoryInfo newestUpdateDirectory = null;
             foreach (var updateFolder in subFolders)
             {
-                var dirInfo = new System.IO.DirectoryInfo(updateFolder);
+                var dirInfo = new DirectoryInfo(updateFolder);
                 // Is this update for the current InLab(and Plugin)?
                 bool checkPluginMatch = pluginName == null || dirInfo.Name.EndsWith("@" + pluginName);
                 // is this folder an updates folder?
@@ -518,11 +516,11 @@ namespace SiCommonPortalController
                         try
                         {
                             // compare the creation time of the updates folders
-                            if (new System.IO.DirectoryInfo(updateFolder).CreationTime > newestUpdateDirectory.CreationTime)
+                            if (dirInfo.CreationTime > newestUpdateDirectory.CreationTime)
                             {
                                 // delete the folder with older creation time
                                 Directory.Delete(newestUpdateDirectory.FullName, true);
-                                newestUpdateDirectory = new System.IO.DirectoryInfo(updateFolder);
+                                newestUpdateDirectory = dirInfo;
                             }
                             else
                             {
@@ -1346,7 +1344,7 @@ namespace SiCommonPortalController
 				}
 				catch 
 				{
-					if (Application.Current != null && Application.Current != null && !Application.Current.Dispatcher.CheckAccess())
+					if (Application.Current != null && !Application.Current.Dispatcher.CheckAccess())
 					{
 						Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
 															{
@@ -1625,8 +1623,7 @@ namespace SiCommonPortalController
             }
 
             // in case of a client side error 
-            if ((msgData.eType == SiSPortalMessageBoxData.EPortalMessageBoxType.Error) || 
-                (msgData.eType == SiSPortalMessageBoxData.EPortalMessageBoxType.Error))
+            if (msgData.eType == SiSPortalMessageBoxData.EPortalMessageBoxType.Error)
             {
                 msgData.sText = new System.Text.StringBuilder(msgData.sText)
                     .Append(Environment.NewLine)
@@ -1995,7 +1992,7 @@ namespace SiCommonPortalController
                         var newClientData = getOrCreatePortalClient(controlData);
                         newClientData.ControlData = controlData;
                         newClientData.EnvironmentData = environmentData;
-                        newClientData.PortalClient.Initialize(controlData, environmentData, new Guid(), doGetGuiControl(clientType));
+                        newClientData.PortalClient.Initialize(controlData, environmentData, Guid.Empty, doGetGuiControl(clientType));
                         await newClientData.PortalClient.StartAsync(order, userLoginData, null);
                         await OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.Maximized, clientType);
                         break;
@@ -2110,14 +2107,13 @@ namespace SiCommonPortalController
 				// The first call only asks. A second call with forced close follows only if
 				// closing is possible now or the user agrees.
 				var response = await clientData.PortalClient.RequestToDestroyAsync(false, false);
-				var currentResponse = response;
 
-				if (currentResponse == SiEPortalRequestToDestroyResponse.ClosingNowPossible)
+				if (response == SiEPortalRequestToDestroyResponse.ClosingNowPossible)
 				{
 					await clientData.PortalClient.RequestToDestroyAsync(true, true);
 					RemovePortalClient(clientData.ClientType);
 				}
-				else if (askUserToClose(currentResponse))
+				else if (askUserToClose(response))
 				{
 					await clientData.PortalClient.RequestToDestroyAsync(true, true);
 					RemovePortalClient(clientData.ClientType);
@@ -2127,15 +2123,14 @@ namespace SiCommonPortalController
             if (loggedInClient != null)
 			{
 				var response = await loggedInClient.PortalClient.RequestToDestroyAsync(false, false);
-				var currentResponse = response;
 
-				if (currentResponse == SiEPortalRequestToDestroyResponse.ClosingNowPossible)
+				if (response == SiEPortalRequestToDestroyResponse.ClosingNowPossible)
 				{
 					await loggedInClient.PortalClient.DoUserLogoutAsync(false);
 					await loggedInClient.PortalClient.RequestToDestroyAsync(true, true);
 					RemovePortalClient(loggedInClient.ClientType);
 				}
-				else if (askUserToClose(currentResponse))
+				else if (askUserToClose(response))
 				{
 					await loggedInClient.PortalClient.DoUserLogoutAsync(false);
 					await loggedInClient.PortalClient.RequestToDestroyAsync(true, true);
@@ -2161,9 +2156,8 @@ namespace SiCommonPortalController
 			{
 				var response = await clientData.PortalClient.RequestToDestroyAsync(false, false);
 
-				var currentResponse = response;
 
-				if (currentResponse == SiEPortalRequestToDestroyResponse.ClosingNowPossible || askUserToClose(currentResponse))
+				if (response == SiEPortalRequestToDestroyResponse.ClosingNowPossible || askUserToClose(response))
 				{
 					retVal = true;
 				}
@@ -2274,16 +2268,15 @@ namespace SiCommonPortalController
             // answer governs the logout of all logged-in clients.
             var response = await (productParentClientInstance.Count > 0 ? productParentClientInstance[0] : loggedInClients[0]).PortalClient.RequestToDestroyAsync(false, false);
 
-            var currentResponse = response;
 
-            if (currentResponse == SiEPortalRequestToDestroyResponse.ClosingNowPossible)
+            if (response == SiEPortalRequestToDestroyResponse.ClosingNowPossible)
             {
                 for (int i = 0; i < loggedInClients.Count; i++)
                 {
                     await loggedInClients[i].PortalClient.DoUserLogoutAsync(true);
                 }
             }
-            else if (askUserToClose(currentResponse))
+            else if (askUserToClose(response))
             {
                 for (int i = 0; i < loggedInClients.Count; i++)
                 {
@@ -2313,8 +2306,7 @@ namespace SiCommonPortalController
 				if (clientData.ClientType != clientType && clientData.PortalClient != null)
 				{
 					var response = await clientData.PortalClient.RequestToDestroyAsync(closeForced, disconnectFromServer);
-					var currentResponse = response;
-					retList.Add(currentResponse);
+					retList.Add(response);
 				}
 			}
 			return retList;

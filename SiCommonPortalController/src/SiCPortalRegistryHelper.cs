@@ -1,6 +1,5 @@
 using Microsoft.Win32;
 using System;
-using System.Linq;
 using System.Windows;
 
 namespace SiCommonPortalController
@@ -92,7 +91,7 @@ namespace SiCommonPortalController
         /// <returns>The value</returns>
         public static string GetConfigString(SiERegistryScope scope, string path, string name, string defaultValue)
         {
-            Microsoft.Win32.RegistryKey rk = GetKey(ConvertScopeToRegistryKey(scope), (basePath + path), false);
+            RegistryKey rk = GetKey(ConvertScopeToRegistryKey(scope), (basePath + path), false);
             if (rk != null)
             {
                 // A value stored as a non-string kind, such as a DWORD, gives the default.
@@ -112,7 +111,7 @@ namespace SiCommonPortalController
         /// <param name="value">The value to set in registry</param>
         public static void SetConfigString(SiERegistryScope scope, string path, string name, string value)
         {
-            Microsoft.Win32.RegistryKey rk = GetKey(ConvertScopeToRegistryKey(scope), (basePath + path), true, true);
+            RegistryKey rk = GetKey(ConvertScopeToRegistryKey(scope), (basePath + path), true, true);
             if (rk != null)
             {
                 SetValue(rk, name, value, RegistryValueKind.String);
