@@ -1103,8 +1103,8 @@ namespace SiCommonPortalController
 				var mi = portalClient.GetType().GetMethod(methodName);
 				if (mi != null)
 				{
-					var temp = Delegate.CreateDelegate(delegateType, portalClient, mi, true);
-					delegateToRemove = Delegate.RemoveAll(delegateToRemove, temp);
+					var clientDelegate = Delegate.CreateDelegate(delegateType, portalClient, mi, true);
+					delegateToRemove = Delegate.RemoveAll(delegateToRemove, clientDelegate);
 				}
 			}
 		}
@@ -2186,17 +2186,17 @@ namespace SiCommonPortalController
 					{
 						if (clientData.PortalClient.IsClientLoggedIn())
 						{
-							var willOpenWebShopClient = false;
+							var isOtherClientLoaded = false;
 							// Logout just if user logged out of LabClient.  
 							foreach (SiCPortalClientData client in portalClientList)
 							{
 								if (client.PortalClient != null && client.ClientType != clientType)
 								{
-									willOpenWebShopClient = true;
+									isOtherClientLoaded = true;
 									break;
 								}
 							}
-							if (!willOpenWebShopClient)
+							if (!isOtherClientLoaded)
 							{
 								await clientData.PortalClient.DoUserLogoutAsync(false);
 							}
@@ -2255,7 +2255,7 @@ namespace SiCommonPortalController
             var loggedInClients = portalClientList.FindAll(client => client.PortalClient != null && client.PortalClient.IsClientLoggedIn() );
             if (loggedInClients.Count == 0)
                 return;
-            var productParentClientInstance = loggedInClients.FindAll(client =>
+            var productParentClients = loggedInClients.FindAll(client =>
             {
                 if (client.ClientType == SiEPortalClientType.PortalClient ||
                     client.ClientType == SiEPortalClientType.DoctorClient || client.ClientType == SiEPortalClientType.InLabClient)
@@ -2266,7 +2266,7 @@ namespace SiCommonPortalController
 
             // Prefers a window-bearing client to decide whether closing is allowed. That one
             // answer governs the logout of all logged-in clients.
-            var response = await (productParentClientInstance.Count > 0 ? productParentClientInstance[0] : loggedInClients[0]).PortalClient.RequestToDestroyAsync(false, false);
+            var response = await (productParentClients.Count > 0 ? productParentClients[0] : loggedInClients[0]).PortalClient.RequestToDestroyAsync(false, false);
 
 
             if (response == SiEPortalRequestToDestroyResponse.ClosingNowPossible)
